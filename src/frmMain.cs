@@ -208,14 +208,14 @@ namespace Slideshow
         }
 
         /// <summary>
-        /// Loads the chosen folder, then each direct subfolder one level down; deeper folders are
-        /// not visited. The root's pictures come first.
+        /// Loads the chosen folder, then, while Show Sub Folders is checked, each direct subfolder
+        /// one level down; deeper folders are not visited. The root's pictures come first.
         /// </summary>
         private void LoadDirectories(string sPath) 
         {
             LoadImages(sPath);
 
-            if (System.IO.Directory.Exists(sPath))
+            if (mnuOSubfolders.Checked && System.IO.Directory.Exists(sPath))
             {
                 string[] dirs = System.IO.Directory.GetDirectories(sPath);
                 
