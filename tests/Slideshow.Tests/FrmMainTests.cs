@@ -32,6 +32,7 @@ namespace Slideshow.Tests
             foreach (Form form in forms)
                 form.Dispose();
             Directory.Delete(dir, true);
+            Registry.CurrentUser.DeleteSubKeyTree(RegSubKey, false);
         }
 
         static void Save(string name, object value)
