@@ -275,7 +275,13 @@ namespace Slideshow
                         tnCurrent = tnImages.FirstNode;
                     }
 
+                    // The picture shown before is released once the next one takes its place.
+                    Image imgPrevious = pictureBox1.Image;
                     pictureBox1.Image = ScaleImage(tnCurrent.Text, pictureBox1.Width, pictureBox1.Height);
+                    if (imgPrevious != null)
+                    {
+                        imgPrevious.Dispose();
+                    }
                     pictureBox1.Refresh();
                     Application.DoEvents();
                 }
