@@ -237,7 +237,9 @@ namespace Slideshow
                 filelist.AddRange(dirInfo.GetFiles("*.jpeg"));
                 filelist.AddRange(dirInfo.GetFiles("*.bmp"));
                 filelist.AddRange(dirInfo.GetFiles("*.gif"));
-                filelist.AddRange(dirInfo.GetFiles("*.tif"));
+                // A three-letter pattern also matches longer extensions on Windows, so "*.tif" keeps
+                // only .tif files and the .tiff files are listed once, by their own pattern.
+                filelist.AddRange(dirInfo.GetFiles("*.tif").Where(file => file.Extension.Equals(".tif", StringComparison.OrdinalIgnoreCase)));
                 filelist.AddRange(dirInfo.GetFiles("*.tiff"));
 
                 // Nodes are added only after all six listings succeed, so a failing folder adds
