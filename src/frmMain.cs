@@ -328,17 +328,27 @@ namespace Slideshow
                     fScale = fHeight;
                 }
 
-                imgBit = new Bitmap(Convert.ToInt32(Math.Round(imgOrg.Width * fScale, MidpointRounding.AwayFromZero)), Convert.ToInt32(Math.Round(imgOrg.Height * fScale, MidpointRounding.AwayFromZero)), this.CreateGraphics());
-                Graphics grp = Graphics.FromImage(imgBit);
-                grp.DrawImage(imgOrg, 0, 0, imgBit.Width - 1, imgBit.Height - 1);
-                grp.Dispose();
-                
-                // Releases the file, which a Bitmap built from a path keeps locked while it lives.
-                imgOrg.Dispose();
+                using (Graphics grpWindow = this.CreateGraphics())
+                {
+                    imgBit = new Bitmap(Convert.ToInt32(Math.Round(imgOrg.Width * fScale, MidpointRounding.AwayFromZero)), Convert.ToInt32(Math.Round(imgOrg.Height * fScale, MidpointRounding.AwayFromZero)), grpWindow);
+                }
+                using (Graphics grp = Graphics.FromImage(imgBit))
+                {
+                    grp.DrawImage(imgOrg, 0, 0, imgBit.Width - 1, imgBit.Height - 1);
+                }
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                // Releases the file, which a Bitmap built from a path keeps locked while it lives,
+                // also when scaling fails.
+                if (imgOrg != null)
+                {
+                    imgOrg.Dispose();
+                }
             }
 
             // Null when minimized or when loading fails; the picture box then shows nothing.
