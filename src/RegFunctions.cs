@@ -39,6 +39,12 @@ namespace Slideshow
                 }
             }
             catch { }
+            finally
+            {
+                // Closes the key on every path, the returns above included.
+                if (RegKey != null)
+                    RegKey.Close();
+            }
 
             return oDefault;
         }
@@ -60,6 +66,11 @@ namespace Slideshow
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                if (RegKey != null)
+                    RegKey.Close();
             }
         }
         #endregion
