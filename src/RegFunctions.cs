@@ -81,7 +81,8 @@ namespace Slideshow
             try
             {
                 // Bounds are saved only in the normal state, so a maximized or minimized window
-                // keeps the restored size on record; the state is saved every time.
+                // keeps the restored size on record; the state is saved every time, a minimized
+                // window as normal so that the next start does not open out of sight.
                 if (form.WindowState == FormWindowState.Normal)
                 {
                     SaveToReg(ParentKey, SubKey, "X", form.Left);
@@ -90,7 +91,7 @@ namespace Slideshow
                     SaveToReg(ParentKey, SubKey, "Height", form.Height);
                 }
 
-                SaveToReg(ParentKey, SubKey, "WindowState", Convert.ToInt16(form.WindowState));
+                SaveToReg(ParentKey, SubKey, "WindowState", Convert.ToInt16(form.WindowState == FormWindowState.Minimized ? FormWindowState.Normal : form.WindowState));
             }
             catch (Exception ex)
             {
