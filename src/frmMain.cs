@@ -137,7 +137,7 @@ namespace Slideshow
 
         private void mnuAbout_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("Slideshow v" + this.ProductVersion.ToString() + " - by Sam Porter");
+            MessageBox.Show("Slideshow v" + this.ProductVersion + " - by Sam Porter");
         }
 
         private void mnuStart_Click(object sender, EventArgs e)
